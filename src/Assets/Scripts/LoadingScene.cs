@@ -1,0 +1,31 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LoadingScene : MonoBehaviour
+{
+    public GameObject gameAdvice;
+    public GameObject gameIdea;
+    void Start()
+    {
+        StartCoroutine(ShowGameAdvice());
+    }
+
+    //游戏建议信息面板延时停留1.2秒
+    private IEnumerator ShowGameAdvice()
+    {
+        yield return new WaitForSeconds(1.2f);
+        gameAdvice.SetActive(false);
+        StopCoroutine(ShowGameAdvice());
+        StartCoroutine(ShowGameIdea());
+    }
+
+    //加载场景，游戏理念延时一秒
+    private IEnumerator ShowGameIdea()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        yield return new WaitForSeconds(1.0f);
+        gameIdea.SetActive(false);
+        StopCoroutine(ShowGameIdea());
+    }
+}
