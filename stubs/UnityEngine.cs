@@ -247,7 +247,7 @@ namespace UnityEngine
             public float wakeAt;
         }
 
-        public static float time;
+        private static float time;
         internal static Action<int> sceneLoader;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> starting = new List<MonoBehaviour>();
