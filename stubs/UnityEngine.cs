@@ -386,9 +386,14 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        //交给宿主搭建该场景
+        //与 Unity 相同，卸载当前场景的物体（本帧结束时），再交给宿主搭建该场景
         public static void LoadScene(int sceneBuildIndex)
         {
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.transform.parent == null)
+                    Object.Destroy(go);
+            }
             Engine.sceneLoader(sceneBuildIndex);
         }
     }

@@ -5,21 +5,21 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void LoadingHidesTheAdviceThenLoadsTheStorageThenHidesTheIdea()
+    public void LoadingHidesTheAdviceThenTheIdeaThenLoadsTheStorage()
     {
         Game.Reset();
         Engine.Play(Program.BuildScene);
         Engine.Frame(0);
         Engine.Frame(1.0f);
         Assert.Contains("gameAdvice", Engine.Screen());
-        Assert.DoesNotContain("储物界面", Engine.Screen());
         Engine.Frame(0.3f);
         Assert.DoesNotContain("gameAdvice", Engine.Screen());
-        Assert.Contains("储物界面", Engine.Screen());
         Engine.Frame(0.9f);
         Assert.Contains("gameIdea", Engine.Screen());
+        Assert.DoesNotContain("储物界面", Engine.Screen());
         Engine.Frame(0.2f);
-        Assert.DoesNotContain("gameIdea", Engine.Screen());
+        Assert.DoesNotContain("LoadingScene", Engine.Screen());
+        Assert.Contains("储物界面", Engine.Screen());
     }
 
     [Fact]

@@ -19,6 +19,7 @@ public class StorageTests
 
         ItemController.AddItemToStorage(pill, 3, storage);
         ItemController.AddItemToStorage(stone, 2, storage);
+        ItemController.AddItemToStorage(stone, 1, null);
 
         Assert.Equal(15, Game.Held("聚气丹").num);
         Assert.Equal(2, Game.Held("玄晶").num);

@@ -174,7 +174,7 @@ public class ItemController : MonoBehaviour
                 }
             }
         }
-        if(!ifContain)
+        if(!ifContain && infoList != null)
         {
             ItemInfo info = new ItemInfo(item, nums);
             infoList.Add(info);

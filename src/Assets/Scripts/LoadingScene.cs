@@ -20,12 +20,12 @@ public class LoadingScene : MonoBehaviour
         StartCoroutine(ShowGameIdea());
     }
 
-    //加载场景，游戏理念延时一秒
+    //游戏理念延时一秒，再加载场景
     private IEnumerator ShowGameIdea()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
         yield return new WaitForSeconds(1.0f);
         gameIdea.SetActive(false);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
         StopCoroutine(ShowGameIdea());
     }
 }
