@@ -273,7 +273,7 @@ public class ItemController : MonoBehaviour
         Description.SetActive(true);//打开物品介绍面板
         itemName.text = item.name;//设置物品名称
         itemDesc.text = item.itemDesc;//设置物品详情
-        RareLevel.text = rareArr[(int)(item.variety)][(int)(item.rareLevel)];
+        RareLevel.text = rareArr[(int)(item.variety)][item.rareLevel];
         SecondVariety.text = varietyArr[(int)(item.variety)][(int)(item.secondVariety)];
         UseButton.interactable = true;
         UseButton.gameObject.SetActive(false);//是否能被学习使用,默认关闭
@@ -289,7 +289,7 @@ public class ItemController : MonoBehaviour
         {
             WuQiVarietyText.SetActive(true);
             WuQiVarietyText.GetComponent<Text>().text = "武器类型";
-            WuQiVari.text = WuQiVariety[(int)item.wuQivariety];
+            WuQiVari.text = WuQiVariety[item.wuQivariety];
             if (person.WuQiFirst == item)
                 CancelFirstButton.SetActive(true);
             else
@@ -299,7 +299,7 @@ public class ItemController : MonoBehaviour
         {
             WuQiVarietyText.SetActive(true);
             WuQiVarietyText.GetComponent<Text>().text="适配武器";
-            WuQiVari.text = WuQiVariety[(int)item.wuQivariety];
+            WuQiVari.text = WuQiVariety[item.wuQivariety];
             UseButton.gameObject.SetActive(true);
             if (CheckWuJiItemIfLearned(ChoosedItem))//如果在已学武技的列表中，不能够再次学习
             {
