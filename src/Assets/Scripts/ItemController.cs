@@ -565,12 +565,12 @@ public class ItemController : MonoBehaviour
         Person person = Person.GetInstance();
         int[] LingShiArrTemp=new int[4];
         int [] oldArr = GetLingShiArr();
-        long tempAmount = oldArr[0] * 10000000000 + oldArr[1] * 1000000L + oldArr[2] * 1000 + oldArr[3];
+        long tempAmount = oldArr[0] * LingShiKind[0] + oldArr[1] * LingShiKind[1] + oldArr[2] * LingShiKind[2] + oldArr[3];
         long changedAmount = (ifAdd)?(tempAmount + amount):(tempAmount - amount);//操作之后的新值
-        LingShiArrTemp[0] =(int)(changedAmount / 10000000000);
-        LingShiArrTemp[1] = (int)((changedAmount - LingShiArrTemp[0] * 10000000000) / 1000000);
-        LingShiArrTemp[2] = (int)((changedAmount - LingShiArrTemp[0] * 10000000000 - LingShiArrTemp[1] * 1000000L) / 1000);
-        LingShiArrTemp[3] = (int)(changedAmount - LingShiArrTemp[0] * 10000000000 - LingShiArrTemp[1] * 1000000L - LingShiArrTemp[2] * 1000);
+        LingShiArrTemp[0] =(int)(changedAmount / LingShiKind[0]);
+        LingShiArrTemp[1] = (int)((changedAmount - LingShiArrTemp[0] * LingShiKind[0]) / LingShiKind[1]);
+        LingShiArrTemp[2] = (int)((changedAmount - LingShiArrTemp[0] * LingShiKind[0] - LingShiArrTemp[1] * LingShiKind[1]) / LingShiKind[2]);
+        LingShiArrTemp[3] = (int)(changedAmount - LingShiArrTemp[0] * LingShiKind[0] - LingShiArrTemp[1] * LingShiKind[1] - LingShiArrTemp[2] * LingShiKind[2]);
 
         int n = 0;//编历灵石数量
         bool ifHaveJiPinLingShi = false;
